@@ -4,6 +4,7 @@ using Sharp.Domain.Common;
 using Sharp.Domain.DomainModels;
 using Sharp.Infra.Common;
 using Sharp.Infra.Comm;
+using Sharp.Infra.Logging;
 using Sharp.Infra.Services;
 using Sharp.Infra.ViewModelHelpers;
 

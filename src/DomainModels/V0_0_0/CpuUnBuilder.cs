@@ -2,6 +2,7 @@ using Sharp.Domain.Common;
 using Sharp.Domain.Models;
 using Sharp.Infra.Common;
 using System;
+using Constants = Sharp.Domain.Common.Constants;
 
 namespace Sharp.Domain.DomainModels.V0_0_0
 {

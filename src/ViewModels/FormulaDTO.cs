@@ -1,0 +1,6 @@
+namespace Sharp.Domain.ViewModels
+{
+    public class FormulaDTO
+    {
+    }
+}
