@@ -2,7 +2,10 @@ using Sharp.Domain.Common;
 using Sharp.Domain.DomainModels;
 using Sharp.Domain.Models;
 using Sharp.Infra.Comm;
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
 
 namespace Sharp.Domain.Tests
@@ -34,6 +37,32 @@ namespace Sharp.Domain.Tests
 
             Assert.Equal(TestCpu.Dump(cpu), TestCpu.Dump(read));
             Assert.Equal(CpuInfo.Type.CpuFile, read.Info.SourceType);
+        }
+
+        [Fact]
+        public void FilesThatAreNoSavedCpuOpenAsNullWithAnError()
+        {
+            var titulos = new List<string>();
+            DialogUtils.SubcribeReceiver(d => titulos.Add(d.Title));
+            var texto = Path.GetTempFileName();
+            System.IO.File.WriteAllText(texto, "não é uma cpu");
+            var outroTipo = Path.GetTempFileName();
+            using (var stream = System.IO.File.Create(outroTipo))
+                new BinaryFormatter().Serialize(stream, new Dictionary<string, byte[]>(new Comparador()) { ["f"] = new byte[1] });
+
+            Assert.Null(Helpers.Obj.LoadFile(texto));
+            Assert.Null(Helpers.Obj.LoadFile(outroTipo));
+            System.IO.File.Delete(texto);
+            System.IO.File.Delete(outroTipo);
+
+            Assert.Equal(new[] { "Erro", "Erro" }, titulos);
+        }
+
+        [Serializable]
+        class Comparador : IEqualityComparer<string>
+        {
+            public bool Equals(string x, string y) => x == y;
+            public int GetHashCode(string s) => s.GetHashCode();
         }
     }
 }

@@ -19,9 +19,14 @@ namespace Sharp.Domain.Tests
         /// A cpu holding some of everything: two formulas, names, changed parameters, totals and
         /// three activity entries (recipe 1 started, 500 ml of product 1, recipe 1 ended).
         /// </summary>
-        internal static DomainModels.V0_0_0.CpuDM New()
+        internal static DomainModels.CpuDM New()
+            => Fill(new DomainModels.V0_0_0.CpuDM(new CpuInfo("Cpu 7 - V.0.5.11", 0, 5, 11, CpuInfo.Type.Cpu)));
+
+        /// <summary>
+        /// Fills a cpu that has no formulas.
+        /// </summary>
+        internal static DomainModels.CpuDM Fill(DomainModels.CpuDM cpu)
         {
-            var cpu = new DomainModels.V0_0_0.CpuDM(new CpuInfo("Cpu 7 - V.0.5.11", 0, 5, 11, CpuInfo.Type.Cpu));
             cpu.NewFormula();
             cpu.NewFormula();
             cpu.Formulas[0].Nome = "RACAO A";
