@@ -13,8 +13,8 @@ namespace Sharp.Domain.Models
             Passos = new List<Passo> { new Passo() };
         }
 
-        public string Nome { get; set; }
+        public string Nome { get; }
 
-        public List<Passo> Passos { get; set; }
+        public List<Passo> Passos { get; }
     }
 }

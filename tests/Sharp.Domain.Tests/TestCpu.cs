@@ -3,7 +3,6 @@ using Sharp.Domain.DomainModels.V0_0_0;
 using Sharp.Domain.Models;
 using Sharp.Domain.Models.V0_0_0;
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Xunit;
@@ -27,17 +26,18 @@ namespace Sharp.Domain.Tests
         /// </summary>
         internal static DomainModels.CpuDM Fill(DomainModels.CpuDM cpu)
         {
-            cpu.NewFormula();
-            cpu.NewFormula();
-            cpu.Formulas[0].Nome = "RACAO A";
-            cpu.Formulas[0].Passos = new List<Passo>
+            var formula = new Formula("RACAO A");
+            formula.Passos.Clear();
+            formula.Passos.AddRange(new[]
             {
                 new Passo(new byte[] { (byte)PassoId.Etapa, 2, 0, 0 }),
                 new Passo(new byte[] { (byte)PassoId.Dosagem, 1, 0xF4, 0x01 }),
                 new Passo(new byte[] { (byte)PassoId.Tempo, 5, 1, 0 }),
                 new Passo(),
                 new Passo(new byte[] { (byte)PassoId.AguardaEntrada, 0, 0, 0 }),
-            };
+            });
+            cpu.AddFormula(formula);
+            cpu.NewFormula();
             cpu.Formulas[1].Passos.Add(new Passo(new byte[] { (byte)PassoId.Tempo, 3, 0, 0 }));
             cpu.Cadastro.Etapas[1].s = "MISTURA";
             cpu.Cadastro.Produtos[0].s = "AGUA";

@@ -16,7 +16,7 @@ namespace Sharp.Infra.Common
 
         public byte[] Model { get; }
 
-        public int Index { get; set; }
+        public int Index { get; private set; }
 
         /// <summary>
         /// Writes data, cut or padded with fill up to len; len 0 means data.Length.
