@@ -164,7 +164,8 @@ namespace Sharp.Domain.Common
 
         /// <summary>
         /// The count comes from the controller, not from the data, so the data must have been laid
-        /// out for the same formula count. When the count is zero the overall total is not written.
+        /// out for the same formula count. When the count is zero only the per-formula totals are
+        /// skipped.
         /// </summary>
         public void PutTotais(byte[] data)
         {
@@ -174,14 +175,14 @@ namespace Sharp.Domain.Common
             _bd.WriteI2cEeprom((int)ExtEepromAddress.Total, buf);
 
             var count = GetFormulasCount();
-            if (count == 0)
-                return;
+            if (count != 0)
+            {
+                buf = bs.GetBytes(Constants.Sharp.Total.FormulaExecsSize * count);
+                _bd.WriteI2cEeprom((int)ExtEepromAddress.TotalFormulaExecs, buf);
 
-            buf = bs.GetBytes(Constants.Sharp.Total.FormulaExecsSize * count);
-            _bd.WriteI2cEeprom((int)ExtEepromAddress.TotalFormulaExecs, buf);
-
-            buf = bs.GetBytes(Constants.Sharp.Total.FormulaCancelsSize * count);
-            _bd.WriteI2cEeprom((int)ExtEepromAddress.TotalFormulaCancels, buf);
+                buf = bs.GetBytes(Constants.Sharp.Total.FormulaCancelsSize * count);
+                _bd.WriteI2cEeprom((int)ExtEepromAddress.TotalFormulaCancels, buf);
+            }
 
             buf = bs.GetBytes(Constants.Sharp.Total.FormulaTotalSize);
             _bd.WriteI2cEeprom((int)ExtEepromAddress.TotalGeralFormula, buf);
@@ -338,8 +339,8 @@ namespace Sharp.Domain.Common
 
         /// <summary>
         /// Data shorter than one entry is replaced by a lone 0xFF, which leaves an empty log. A log
-        /// that is not full gets its last slot marked, so GetAtividade reads it as a complete
-        /// update.
+        /// that is not full gets an end marker after its entries and its last slot marked, so
+        /// GetAtividade reads it as a complete update.
         /// </summary>
         public void PutAtividade(byte[] data)
         {
@@ -348,7 +349,11 @@ namespace Sharp.Domain.Common
             if (data.Length < Constants.Sharp.Log.EntrySize)
                 _bd.WriteI2cEeprom((int)ExtEepromAddress.Log, log);
             else
+            {
                 _bd.WriteI2cEeprom((int)ExtEepromAddress.Log, data);
+                if (data.Length < Constants.Sharp.Log.Size)
+                    _bd.WriteI2cEeprom((int)ExtEepromAddress.Log + data.Length, log);
+            }
             if (data.Length < Constants.Sharp.Log.Size)
                 _bd.WriteI2cEeprom((int)ExtEepromAddress.LogLastEntry, log);
         }

@@ -12,10 +12,13 @@ namespace Sharp.Domain.Tests
 {
     public class RoundTripTests
     {
-        [Fact]
-        public void WrittenToTheControllerAndReadBackGivesTheSameCpu()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void WrittenToTheControllerAndReadBackGivesTheSameCpu(bool comFormulas)
         {
-            var cpu = TestCpu.New();
+            var cpu = comFormulas ? TestCpu.New() : new DomainModels.V0_0_0.CpuDM(new CpuInfo("Cpu", 0, 5, 11, CpuInfo.Type.Cpu));
+            cpu.Relatorio.Totais.TotalFormulas.Execucoes = 303;
             var board = new UsbBoardEb43(null);
             board.Connect();
 

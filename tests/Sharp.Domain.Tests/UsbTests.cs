@@ -83,6 +83,7 @@ namespace Sharp.Domain.Tests
             var log = Enumerable.Range(0, entries * Constants.Sharp.Log.EntrySize).Select(i => (byte)(1 + i % 12)).ToArray();
             var board = new UsbBoardEb43(null);
             board.Connect();
+            new CpuUsbStream(board).PutAtividade(Enumerable.Repeat((byte)7, 1000 * Constants.Sharp.Log.EntrySize).ToArray());
 
             new CpuUsbStream(board).PutAtividade(log);
 
