@@ -233,23 +233,22 @@ namespace Sharp.Domain.Common
         /// </summary>
         internal FileCpuStream LoadFile(string path)
         {
-            using (FileStream fileStream = new FileStream(path, FileMode.Open))
+            FileStream fileStream = null;
+            try
             {
-                try
-                {
-                    BinaryFormatter binaryFormatter = new BinaryFormatter();
-                    binaryFormatter.Binder = new FileBinder();
-                    Dictionary<string, byte[]> file = (Dictionary<string, byte[]>)binaryFormatter.Deserialize(fileStream);
-                    return new FileCpuStream(new File(file));
-                }
-                catch (Exception e)
-                {
-                    DialogUtils.Err("Erro ao abrir arquivo\n\n" + e.Message);
-                }
-                finally
-                {
-                    fileStream.Close();
-                }
+                fileStream = new FileStream(path, FileMode.Open);
+                BinaryFormatter binaryFormatter = new BinaryFormatter();
+                binaryFormatter.Binder = new FileBinder();
+                Dictionary<string, byte[]> file = (Dictionary<string, byte[]>)binaryFormatter.Deserialize(fileStream);
+                return new FileCpuStream(new File(file));
+            }
+            catch (Exception e)
+            {
+                DialogUtils.Err("Erro ao abrir arquivo\n\n" + e.Message);
+            }
+            finally
+            {
+                fileStream?.Close();
             }
             return null;
         }

@@ -57,8 +57,9 @@ namespace Sharp.Domain.Tests
             Assert.Null(Helpers.Obj.LoadFile(outroTipo));
             System.IO.File.Delete(texto);
             System.IO.File.Delete(outroTipo);
+            Assert.Null(Helpers.Obj.LoadFile(texto));
 
-            Assert.Equal(new[] { "Erro", "Erro" }, titulos);
+            Assert.Equal(new[] { "Erro", "Erro", "Erro" }, titulos);
         }
 
         [Serializable]
