@@ -93,7 +93,16 @@ namespace Sharp.Domain.ViewModels
             // it sends.
             Task.Factory.StartNew(() =>
             {
-                ConnectedCpu.Unbuild(_usbStream);
+                try
+                {
+                    ConnectedCpu.Unbuild(_usbStream);
+                }
+                catch (Exception e)
+                {
+                    // The error is shown before the progress dialog is closed with Cancel.
+                    DialogUtils.Err("Erro ao enviar dados\n\n" + e.Message);
+                    msg.Result = System.Windows.MessageBoxResult.Cancel;
+                }
             });
             DialogUtils.SendMessage(msg);
         }
@@ -154,8 +163,16 @@ namespace Sharp.Domain.ViewModels
                     // Set before the local copy is saved, so a failure while saving comes after
                     // the state already shows Connected.
                     State = UsbCpuState.Connected;
-                    // Keeps a copy of the data just read, saved next to the executable.
-                    ConnectedCpu.Unbuild(AppDomain.CurrentDomain.BaseDirectory + "usbCpu" + Properties.Resources.FileExtension);
+                    // Keeps a copy of the data just read, saved next to the executable; a failure
+                    // is shown and the cpu stays connected.
+                    try
+                    {
+                        ConnectedCpu.Unbuild(AppDomain.CurrentDomain.BaseDirectory + "usbCpu" + Properties.Resources.FileExtension);
+                    }
+                    catch (Exception e)
+                    {
+                        DialogUtils.Err("Erro ao salvar cópia da cpu\n\n" + e.Message);
+                    }
                 }
                 else
                 {

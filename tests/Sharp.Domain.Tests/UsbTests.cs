@@ -4,6 +4,9 @@ using Sharp.Domain.Models;
 using Sharp.Domain.ViewModels;
 using Sharp.Infra.Comm;
 using Sharp.Infra.ViewModelHelpers;
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows;
@@ -46,6 +49,68 @@ namespace Sharp.Domain.Tests
 
             usb.ReconnectUsb();
             Assert.Equal(TestCpu.Dump(cpu), TestCpu.Dump(WaitConnected(usb, cpu)));
+        }
+
+        [Fact]
+        public void AFailedCopyIsShownAndTheCpuStillReconnects()
+        {
+            var copia = AppDomain.CurrentDomain.BaseDirectory + "usbCpu" + Properties.Resources.FileExtension;
+            System.IO.File.Delete(copia);
+            Directory.CreateDirectory(copia);
+            var titulos = new List<string>();
+            DialogUtils.SubcribeReceiver(d => titulos.Add(d.Title));
+            var usb = new UsbManagerParavel();
+            try
+            {
+                var cpu = WaitConnected(usb, null);
+                usb.ReconnectUsb();
+                WaitConnected(usb, cpu);
+                Assert.Equal(new[] { "Erro", "Erro" }, titulos);
+            }
+            finally
+            {
+                usb.Parar();
+                Directory.Delete(copia);
+            }
+        }
+
+        [Fact]
+        public void AFailedWriteShowsTheErrorAndClosesItsProgress()
+        {
+            var titulos = new List<string>();
+            DialogViewModel progresso = null;
+            DialogUtils.SubcribeReceiver(d =>
+            {
+                lock (titulos)
+                    titulos.Add(d.Title);
+                if (d.MaxProgress == 0)
+                    return;
+                progresso = d;
+                for (int i = 0; i < 500 && d.Result == MessageBoxResult.None; i++)
+                    Thread.Sleep(10);
+            });
+            var usb = new UsbManagerParavel();
+            WaitConnected(usb, null);
+            // The cpu is unplugged and does not come back.
+            usb.Parar();
+            usb.ReconnectUsb();
+
+            usb.Write();
+
+            Assert.Equal(MessageBoxResult.Cancel, progresso.Result);
+            Assert.Equal(new[] { "Enviando dandos", "Erro" }, titulos.OrderBy(t => t, StringComparer.Ordinal));
+        }
+
+        class UsbManagerParavel : UsbManager
+        {
+            /// <summary>
+            /// Ends the Run loop, which spins while connected.
+            /// </summary>
+            internal void Parar()
+            {
+                State = UsbCpuState.Stopped;
+                Thread.Sleep(100);
+            }
         }
 
         [Fact]
