@@ -180,8 +180,8 @@ namespace Sharp.Domain.DomainModels.V0_0_0
             FiltroCont = m.FiltroCont;
             VolumePorKg = m.VolumePorKg;
             Prioridade = m.Prioridade;
-            // The array is assigned by reference, so both objects share the same Vazao array.
-            Vazao = m.Vazao;
+            // The array is copied, so the two objects don't share one Vazao array.
+            Vazao = (ushort[])m.Vazao.Clone();
             Dos8Junto = m.Dos8Junto;
             FlushTAntes = m.FlushTAntes;
             FlushTDepois = m.FlushTDepois;
