@@ -77,7 +77,7 @@ namespace Sharp.Domain.Common
                 return false;
             }
 
-            var bs = new ByteStream(12000);
+            var bs = new ByteStream(Constants.Sharp.Log.Size);
 
             int j=0;
             for(; j<10; j++)
@@ -92,7 +92,7 @@ namespace Sharp.Domain.Common
             // Leaving the loop early means an end marker was found, so the last entry slot is
             // marked too; the check further down then takes the full-update branch.
             if (j < 10)
-                d[Constants.Sharp.Log.Size - 8] = 0xFF;
+                d[Constants.Sharp.Log.Size - Constants.Sharp.Log.EntrySize] = 0xFF;
             
             int count = 0;
             // Counts the entries before the first one that starts with 0xFF.
@@ -105,7 +105,7 @@ namespace Sharp.Domain.Common
 
             // Either the log is full, or the last slot is marked, so the first count entries are
             // in order and are kept as they are.
-            if (count == Constants.Sharp.Log.Count || d[Constants.Sharp.Log.Size - 8] == 0xFF)
+            if (count == Constants.Sharp.Log.Count || d[Constants.Sharp.Log.Size - Constants.Sharp.Log.EntrySize] == 0xFF)
             {
                 // atualizacao completa
                 var size = count * Constants.Sharp.Log.EntrySize;
@@ -240,7 +240,7 @@ namespace Sharp.Domain.Common
             LogFiller = LastFormula + 1,
             LastLogFiller = Log - 1,
             Log = 16704,
-            LogLastEntry = Log + Constants.Sharp.Log.Size - 8,
+            LogLastEntry = Log + Constants.Sharp.Log.Size - Constants.Sharp.Log.EntrySize,
             LastLog = Log + Constants.Sharp.Log.Size - 1,
             Cadastro = LastLog + 1,
             Etapa = Cadastro,
@@ -316,7 +316,7 @@ namespace Sharp.Domain.Common
 
         public void PutAllFormulas(byte[] data)
         {
-            _bd.WriteI2cEeprom(0, data);
+            _bd.WriteI2cEeprom((int)ExtEepromAddress.Formula, data);
         }
 
         /// <summary>
@@ -325,7 +325,7 @@ namespace Sharp.Domain.Common
         /// </summary>
         public void PutParams(byte[] data)
         {
-            _bd.WriteIntEeprom(2, data);
+            _bd.WriteIntEeprom((int)IntEepromAddress.Params, data);
             var par = new ByteStream(data);
             _bd.WriteRam(0x41, par.GetBytes(1));
             _bd.WriteRam(0x14d, par.GetBytes(8));

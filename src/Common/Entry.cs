@@ -21,13 +21,13 @@ namespace Sharp.Domain.Common
         }
 
         static int GetData(int fidx)
-            => Model[8 * _index + fidx];
+            => Model[Constants.Sharp.Log.EntrySize * _index + fidx];
 
         /// <summary>
         /// Values are cut down to one byte.
         /// </summary>
         static void SetData(int fidx, int value)
-            => Model[8 * _index + fidx] = (byte)value;
+            => Model[Constants.Sharp.Log.EntrySize * _index + fidx] = (byte)value;
 
         public static int Mes
         {

@@ -49,7 +49,7 @@ namespace Sharp.Domain.ViewModels
                 {
                     // Each activity entry takes 8 bytes of the model buffer; a 40-byte buffer
                     // gives 5 entries.
-                    return _cpu.Relatorio.Atividades.Model.Length / 8;
+                    return _cpu.Relatorio.Atividades.Model.Length / Common.Constants.Sharp.Log.EntrySize;
                 }
                 else
                 {

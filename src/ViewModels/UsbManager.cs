@@ -153,7 +153,7 @@ namespace Sharp.Domain.ViewModels
                     _usbStream.GetCpuInfo();
                     // Reads the formula count first, then reserves room for 1500 activity entries
                     // before the full read.
-                    int base_size = Common.Constants.Sharp.Cpu.CalcSize(_usbStream.GetFormulasCount(), 1500);
+                    int base_size = Common.Constants.Sharp.Cpu.CalcSize(_usbStream.GetFormulasCount(), Common.Constants.Sharp.Log.Count);
                     _usbStream.Setup(base_size);
                     ConnectedCpu = CpuDM.Build(_usbStream);
                     // Progress is unhooked so later stream activity does not move the connection

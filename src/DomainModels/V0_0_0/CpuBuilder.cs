@@ -71,13 +71,12 @@ namespace Sharp.Domain.DomainModels.V0_0_0
             }
 
             // The 16-byte name comes first in each formula block.
-            var formula = new Formula(ba.GetString(16));
+            var formula = new Formula(ba.GetString(Common.Constants.Sharp.Formula.NomeLenght));
             formula.Passos.Clear();
-            var passoSize = 4;
 
-            for (int i = 0; i < 100; ++i)
+            for (int i = 0; i < Common.Constants.Sharp.Formula.PassoCount; ++i)
             {
-                var passo = new Passo(ba.GetBytes(passoSize));
+                var passo = new Passo(ba.GetBytes(Common.Constants.Sharp.Formula.PassoSize));
                 // Unknown step codes become Indefinido so later code only sees defined ids.
                 if (!Enum.IsDefined(typeof(PassoId), passo.Id))
                 {
@@ -114,7 +113,7 @@ namespace Sharp.Domain.DomainModels.V0_0_0
             var ba = new ByteStream(_dec.GetTextos());
             var c = new Cadastro();
 
-            int len = 16;
+            int len = Common.Constants.Sharp.Cadastro.EtapaLenght;
             Action<System.Collections.IEnumerator> GetStrings = (System.Collections.IEnumerator str) => {
                 while (str.MoveNext())
                 {
@@ -125,7 +124,7 @@ namespace Sharp.Domain.DomainModels.V0_0_0
             // Fills the fixed number of name slots Cadastro already holds, steps then products, 16
             // bytes each.
             GetStrings(c.Etapas.GetEnumerator());
-            len = 16;
+            len = Common.Constants.Sharp.Cadastro.ProductLenght;
             GetStrings(c.Produtos.GetEnumerator());
 
             return c;

@@ -50,9 +50,8 @@ namespace Sharp.Domain.DomainModels.V0_0_0
 
         protected virtual byte[] GetFormulas()
         {
-            const int FORMULA_SIZE = 416;
             // Each formula takes a fixed 416-byte block.
-            var ba = new ByteStream(FORMULA_SIZE * _cpu.Formulas.Count);
+            var ba = new ByteStream(Constants.Sharp.Formula.Size * _cpu.Formulas.Count);
             for (int i = 0; i< _cpu.Formulas.Count; ++i)
             {
                 // Positions are 1-based.
@@ -64,9 +63,9 @@ namespace Sharp.Domain.DomainModels.V0_0_0
         protected virtual byte[] GetFormula(int pos, ByteStream data = null)
         {
             var f = _cpu.Formulas[pos-1];
-            if (data == null) { data = new ByteStream(416); }
+            if (data == null) { data = new ByteStream(Constants.Sharp.Formula.Size); }
 
-            int len = 16;
+            int len = Constants.Sharp.Formula.NomeLenght;
             // A formula block is a 16-byte name followed by 100 steps of 4 bytes each: 16 + 100 *
             // 4 = 416.
             data.Put(f.Nome, len, '\0');
@@ -75,7 +74,7 @@ namespace Sharp.Domain.DomainModels.V0_0_0
                 data.Put(p.Model, (int)'\0', (int)'\0');
             }
             // Pads out the unused step slots, e.g. 3 steps leave 416 - 12 - 16 = 388 zero bytes.
-            data.Skip(416 - f.Passos.Count * 4 - 16);
+            data.Skip(Constants.Sharp.Formula.Size - f.Passos.Count * Constants.Sharp.Formula.PassoSize - Constants.Sharp.Formula.NomeLenght);
             return data.Model;
         }
 
@@ -89,7 +88,7 @@ namespace Sharp.Domain.DomainModels.V0_0_0
             var ba = new ByteStream(448);
             var c = _cpu.Cadastro;
 
-            int len = 16;
+            int len = Constants.Sharp.Cadastro.EtapaLenght;
             Action<System.Collections.IEnumerator> GetStrings = (System.Collections.IEnumerator str) =>{
                 while (str.MoveNext())
                 {
@@ -100,7 +99,7 @@ namespace Sharp.Domain.DomainModels.V0_0_0
             };
 
             GetStrings(c.Etapas.GetEnumerator());
-            len = 16;
+            len = Constants.Sharp.Cadastro.ProductLenght;
             GetStrings(c.Produtos.GetEnumerator());
 
             return ba.Model;

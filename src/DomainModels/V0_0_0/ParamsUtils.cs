@@ -17,7 +17,7 @@ namespace Sharp.Domain.DomainModels.V0_0_0
         public static byte[] Unbuild(IParams parameters)
         {
             // Bytes not covered by any ParamInfo item stay zero.
-            byte[] arr = new byte[29];
+            byte[] arr = new byte[Common.Constants.Sharp.Params.Size];
             // structure creation
             ParamInfo pInfo = new ParamInfo();
 

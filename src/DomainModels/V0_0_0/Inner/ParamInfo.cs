@@ -10,19 +10,19 @@ namespace Sharp.Domain.DomainModels.V0_0_0.Inner
         public ParamInfo()
         {
             Items = new IParamInfoItem[] {
-                new ParamInfoItemBit(nameof(ParamsDM.SenhaEnable), 0, 1, 1),
-                new ParamInfoItemBit(nameof(ParamsDM.VolumePorKg), 0, 2, 1),
-                new ParamInfoItemBit(nameof(ParamsDM.FlushJunto), 0, 4, 1),
-                new ParamInfoItemBit(nameof(ParamsDM.Modo), 0, 8, 1),
-                new ParamInfoItem(nameof(ParamsDM.Senha), 1, 4, 1),
-                new ParamInfoItem(nameof(ParamsDM.Capacidade), 5, 2, 1),
-                new ParamInfoItem(nameof(ParamsDM.FiltroSel), 7, 1, 1),
-                new ParamInfoItem(nameof(ParamsDM.FiltroCont), 8, 1, 1),
-                new ParamInfoItem(nameof(ParamsDM.FlushTAntes), 9, 1, 1),
-                new ParamInfoItem(nameof(ParamsDM.FlushTDepois), 10, 1, 1),
-                new ParamInfoItemBit(nameof(ParamsDM.Dos8Junto), 11, 1, 1),
-                new ParamInfoItem(nameof(ParamsDM.Vazao), 12, 2, 8),
-                new ParamInfoItem(nameof(ParamsDM.Prioridade), 28, 1, 1)
+                new ParamInfoItemBit(nameof(ParamsDM.SenhaEnable), (int)ParamFieldBit.SenhaEn, (int)ParamFieldBit.SenhaEnMask, 1),
+                new ParamInfoItemBit(nameof(ParamsDM.VolumePorKg), (int)ParamFieldBit.VolumePorKgEn, (int)ParamFieldBit.VolumePorKgEnMask, 1),
+                new ParamInfoItemBit(nameof(ParamsDM.FlushJunto), (int)ParamFieldBit.FlushJuntoEn, (int)ParamFieldBit.FlushJuntoMask, 1),
+                new ParamInfoItemBit(nameof(ParamsDM.Modo), (int)ParamFieldBit.ModoFormulaEn, (int)ParamFieldBit.ModoFormulaMask, 1),
+                new ParamInfoItem(nameof(ParamsDM.Senha), (int)ParamField.Senha, (int)ParamField.SenhaSize, 1),
+                new ParamInfoItem(nameof(ParamsDM.Capacidade), (int)ParamField.Capacidade, (int)ParamField.CapacidadeSize, 1),
+                new ParamInfoItem(nameof(ParamsDM.FiltroSel), (int)ParamField.FiltroSel, (int)ParamField.FiltroSelSize, 1),
+                new ParamInfoItem(nameof(ParamsDM.FiltroCont), (int)ParamField.FiltroCont, (int)ParamField.FiltroContSize, 1),
+                new ParamInfoItem(nameof(ParamsDM.FlushTAntes), (int)ParamField.PreFlush, (int)ParamField.PreFlushSize, 1),
+                new ParamInfoItem(nameof(ParamsDM.FlushTDepois), (int)ParamField.PosFlush, (int)ParamField.PosFlushSize, 1),
+                new ParamInfoItemBit(nameof(ParamsDM.Dos8Junto), (int)ParamFieldBit.Dos8JuntoEn, (int)ParamFieldBit.Dos8JuntoEnMask, 1),
+                new ParamInfoItem(nameof(ParamsDM.Vazao), (int)ParamField.DosVazao, (int)ParamField.DosVazaoSize, (int)ParamField.DosVazaoCount),
+                new ParamInfoItem(nameof(ParamsDM.Prioridade), (int)ParamField.DosPry, (int)ParamField.DosPrySize, 1)
             };
         }
     }
