@@ -225,7 +225,7 @@ namespace Sharp.Domain.Common
                 return (int)_formulaCount;
             var data = new byte[1];
             _bd.ReadRam((int)RamAddress.FormulasCount, data);
-            _formulaCount = (int)data[0];
+            _formulaCount = data[0];
             return (int)_formulaCount;
         }
 

@@ -195,10 +195,10 @@ namespace Sharp.Domain.Common
         #endregion
 
         public string GetAppVersionString()
-            => $"{Constants.Sharp.LastVersion.Major}." + $"{Constants.Sharp.LastVersion.Minor}."+$"{Constants.Sharp.LastVersion.Patch}";
+            => $"{Constants.Sharp.LastVersion.Major}.{Constants.Sharp.LastVersion.Minor}.{Constants.Sharp.LastVersion.Patch}";
 
         public string GetAppVersionDateString()
-            => $"{07:D2}/{09:D2}/{2021}";
+            => "07/09/2021";
 
         #region Save/Load data
 

@@ -105,7 +105,7 @@ namespace Sharp.Domain.ViewModels
                 case captPrd:
                     // The low nibble is the one-based product number, hence Produtos[prd - 1];
                     // product 0 throws.
-                    int prd = (stt & 0x0f);
+                    int prd = stt & 0x0f;
                     // Quantity is 16 bits little-endian across the two args, e.g. arg1 = 0xF4,
                     // arg2 = 0x01 gives 500 ml.
                     int qtd = arg2 * 256 + arg1;

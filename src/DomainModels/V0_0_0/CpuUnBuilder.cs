@@ -30,20 +30,11 @@ namespace Sharp.Domain.DomainModels.V0_0_0
             _stream.PutCpuInfo(_cpu.Info);
             _stream.PutFormulasCount(_cpu.Formulas.Count);
 
-            var b = GetFormulas();
-            _stream.PutAllFormulas(b);
-
-            b = GetTextos();
-            _stream.PutTextos(b);
-            
-            b = GetAtividades();
-            _stream.PutAtividade(b);
-
-            b = GetTotais();
-            _stream.PutTotais(b);
-
-            b = GetParams();
-            _stream.PutParams(b);
+            _stream.PutAllFormulas(GetFormulas());
+            _stream.PutTextos(GetTextos());
+            _stream.PutAtividade(GetAtividades());
+            _stream.PutTotais(GetTotais());
+            _stream.PutParams(GetParams());
 
             _stream.End();
         }
@@ -71,7 +62,7 @@ namespace Sharp.Domain.DomainModels.V0_0_0
             data.Put(f.Nome, len, '\0');
             foreach(var p in f.Passos)
             {
-                data.Put(p.Model, (int)'\0', (int)'\0');
+                data.Put(p.Model, '\0', '\0');
             }
             // Pads out the unused step slots, e.g. 3 steps leave 416 - 12 - 16 = 388 zero bytes.
             data.Skip(Constants.Sharp.Formula.Size - f.Passos.Count * Constants.Sharp.Formula.PassoSize - Constants.Sharp.Formula.NomeLenght);

@@ -52,7 +52,7 @@ namespace Sharp.Domain.DomainModels.V0_0_0
                             case TypeCode.UInt16:
                                 // Low byte first, e.g. 600 is written as 88 then 2.
                                 arr[index] = (byte)((ushort)objVal & 0xFF);
-                                arr[index + 1] = (byte)((ushort)objVal / (256));
+                                arr[index + 1] = (byte)((ushort)objVal / 256);
                                 break;
                             case TypeCode.String:
                                 var str = (string)objVal;
@@ -82,9 +82,9 @@ namespace Sharp.Domain.DomainModels.V0_0_0
                         val <<= 1;
                     }
 
-                    val &= (byte)(pInfoBit.Mask);
+                    val &= (byte)pInfoBit.Mask;
                     // ORed in so several flags can share one byte.
-                    arr[pInfoBit.Index] |= (byte)val;
+                    arr[pInfoBit.Index] |= val;
                 }
             }
             #endregion

@@ -76,7 +76,7 @@ namespace Sharp.Domain.ViewModels.Passos
                 case PassoId.Tempo:
                     // Any nonzero Arg2 reads as seconds, matching the 0x01 written by
                     // PassoModelFactory.
-                    return new TempoPasso() { Tempo = _passoModel.Arg1, Unidade = (_passoModel.Arg2 == 0 ? (byte)0x00 : (byte)0x01) != 0x00 };
+                    return new TempoPasso() { Tempo = _passoModel.Arg1, Unidade = _passoModel.Arg2 != 0 };
                 case PassoId.AguardaEntrada:
                     return new AguardarPasso();
                 case PassoId.Indefinido:
