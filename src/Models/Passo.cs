@@ -5,7 +5,7 @@ namespace Sharp.Domain.Models
     /// </summary>
     public class Passo
     {
-        public Passo() : this(new byte[4]) { }
+        public Passo() : this(new byte[Common.Constants.Sharp.Formula.PassoSize]) { }
 
         public Passo(byte[] model)
         {
